@@ -118,10 +118,14 @@ static class Program
         {
             string[] parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             uint id;
-            IMethod method = parts.Length > 0 && uint.TryParse(parts[0], out id) ? meta.GetMethod(id) : null;
+            if (parts.Length == 0)
+            {
+                continue;
+            }
+            IMethod method = uint.TryParse(parts[0], out id) ? meta.GetMethod(id) : null;
             if (method == null)
             {
-                Console.WriteLine(parts.Length > 0 ? "no method " + parts[0] : string.Empty);
+                Console.WriteLine("no method " + parts[0]);
                 continue;
             }
             try

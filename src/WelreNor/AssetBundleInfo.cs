@@ -9,20 +9,20 @@ namespace WelreNor
     [DoNotToLua]
     public class AssetBundleInfo
     {
+        private readonly string mBundlePath;
+
         private AssetBundleCreateRequest mRequest = null;
 
         public AssetBundleInfo(string path)
         {
-            BundlePath = path;
+            mBundlePath = path;
         }
-
-        public string BundlePath { get; private set; }
 
         public AssetBundle Bundle { get; private set; }
 
         public AsyncOperation LoadAssetBundleAsync()
         {
-            mRequest = AssetBundle.LoadFromFileAsync(BundlePath);
+            mRequest = AssetBundle.LoadFromFileAsync(mBundlePath);
             return mRequest;
         }
 

@@ -45,13 +45,13 @@ namespace WelreNor
                 ResFileList list = new ResFileList();
                 foreach (string line in text.Split('\n'))
                 {
-                    string[] parts = line.Trim().Split(',');
-                    int size;
-                    int priority;
                     if (line.Trim() == string.Empty)
                     {
                         continue;
                     }
+                    string[] parts = line.Trim().Split(',');
+                    int size;
+                    int priority;
                     if (parts.Length != 4 || !int.TryParse(parts[2], out size) || !int.TryParse(parts[3], out priority))
                     {
                         return null;

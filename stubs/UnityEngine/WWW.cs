@@ -73,11 +73,6 @@ namespace UnityEngine
         {
             mData = data;
         }
-
-        public byte[] GetRawTextureData()
-        {
-            return mData;
-        }
     }
 
     public class AssetBundle
