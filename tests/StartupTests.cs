@@ -63,12 +63,15 @@ public class StartupTests
         Func<int> boxes = () => game.Log.Count(l => l == "[MsgBox] " + GameConstant.LoadingWords[3]);
         game.RunUntil(() => boxes() == 1);
 
-        // Refused: OK asks again, and the server answers "info" "0".
+        // Not JSON, then refused: OK asks again each time, and the server answers "info" "0".
         GameConfig.SetClientConfig("RootUrl", game.Server.Url + "info");
-        game.ServerInfo("0");
+        game.Server.Files["/info"] = "<html>busy</html>";
         ((InitMsgBoxView)Singleton<InitModule>.Instance.GInitView).OnOkClick();
         game.RunUntil(() => boxes() == 2);
-        Assert.Equal(1, game.Server.Requests.Count(r => r.StartsWith("/info?")));
+        game.ServerInfo("0");
+        ((InitMsgBoxView)Singleton<InitModule>.Instance.GInitView).OnOkClick();
+        game.RunUntil(() => boxes() == 3);
+        Assert.Equal(2, game.Server.Requests.Count(r => r.StartsWith("/info?")));
         Assert.Equal(string.Empty, GameConfig.GetServerConfig("info"));
 
         game.ServerInfo("1");
@@ -103,7 +106,9 @@ public class StartupTests
         game.Start();
         Application.internetReachability = NetworkReachability.ReachableViaCarrierDataNetwork;
         game.RunUntil(() => Singleton<InitModule>.Instance.GInitLoadingView.IsTipsOpen);
-        Assert.Contains("[Tips] " + string.Format(GameConstant.LoadingWords[9], 10 / 1024.0f / 1024.0f) + " [OK] [Cancel]", game.Log);
+        int frames = 0;
+        game.RunUntil(() => ++frames > 10);
+        Assert.Single(game.Log, "[Tips] " + string.Format(GameConstant.LoadingWords[9], 10 / 1024.0f / 1024.0f) + " [OK] [Cancel]");
         Singleton<InitModule>.Instance.GInitLoadingView.OnTipsCancelClick();
         Application.quitting -= onQuit;
         Assert.True(quit);

@@ -11,9 +11,11 @@ namespace WelreNor
         /// re-entry.
         /// </summary>
         public bool isShowDownloadLen = false;
+        private bool mIsShowTips = false;
         public override void StateEnter()
         {
             Debug.Log("WelreNor CompareFileListState Enter!");
+            mIsShowTips = false;
             
             InitLoadingView loadingView = Singleton<InitModule>.Instance.GInitLoadingView;
 
@@ -52,10 +54,15 @@ namespace WelreNor
                         // version, so the next start compares again.
                         if (curNeedDownloadLen > 0)
                         {
-                            // Prompt only when not on a local area network and District is not 2;
-                            // declining quits the application.
+                            // Prompt once per entry, only when not on a local area network and
+                            // District is not 2; declining quits the application.
                             if (Application.internetReachability != NetworkReachability.ReachableViaLocalAreaNetwork && GameConfig.GetClientConfigInt("District", 0) != 2)
                             {
+                                if (mIsShowTips)
+                                {
+                                    return;
+                                }
+                                mIsShowTips = true;
                                 string tipMsg  = string.Empty;
                                 // The {0:N2} slot gets megabytes, e.g. 12,582,912 bytes shows as
                                 // 12.00.

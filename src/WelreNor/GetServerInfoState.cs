@@ -53,6 +53,7 @@ namespace WelreNor
                 if (channel == string.Empty || url == string.Empty)
                 {
                     Debug.LogError("GetServerInfo Error: DitchID Or RootUrl is Null!");
+                    OnHttpGetFail("DitchID Or RootUrl is Null");
                     return;
                 }
                 
@@ -84,6 +85,7 @@ namespace WelreNor
             if (JsonConverter.ParseJson(data, ref infoCfg) == false)
             {
                 Debug.LogError("GetServerInfoState: Parse ServerConfig Error!");
+                OnHttpGetFail("Parse Error");
                 return;
             }
 

@@ -56,15 +56,9 @@ namespace WelreNor
             Debug.Log("[Loading] mode " + mode);
         }
 
-        /// <summary>
-        /// Shows the prompt; shown again while open, it keeps showing and takes the new callbacks.
-        /// </summary>
         public void ShowDonwloadTips(string msg, Action onOk, Action onCancel)
         {
-            if (!IsTipsOpen)
-            {
-                Debug.Log("[Tips] " + msg + " [OK] [Cancel]");
-            }
+            Debug.Log("[Tips] " + msg + " [OK] [Cancel]");
             mOnTipsOk = onOk;
             mOnTipsCancel = onCancel;
         }

@@ -63,6 +63,10 @@ namespace WelreNor
                 if (mWWW.isDone)
                 {
                     State = AssetState.Loaded;
+                    if (!string.IsNullOrEmpty(mWWW.error))
+                    {
+                        _Unload();
+                    }
                 }
             }
             catch (Exception e)
