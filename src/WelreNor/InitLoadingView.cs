@@ -56,7 +56,7 @@ namespace WelreNor
             Debug.Log("[Loading] mode " + mode);
         }
 
-        public void ShowDonwloadTips(string msg, Action onOk, Action onCancel)
+        public void ShowDownloadTips(string msg, Action onOk, Action onCancel)
         {
             Debug.Log("[Tips] " + msg + " [OK] [Cancel]");
             mOnTipsOk = onOk;
