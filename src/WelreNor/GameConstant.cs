@@ -8,7 +8,7 @@ namespace WelreNor
         public static readonly string GameModeKey = "GameMode";
         public static readonly string GameModeDev = "dev";
         /// <summary>
-        /// The same key string that GetServerInfoState writes as "DitchID".
+        /// The client config key under which GetServerInfoState stores the channel id from the SDK.
         /// </summary>
         public static readonly string DitchIDKey = "DitchID";
         /// <summary>

@@ -14,7 +14,7 @@ namespace WelreNor
     {
         private bool mIsRequest = false;
         private bool mIsFinish = false;
-        private bool mSyncDicthID = false;
+        private bool mSyncDitchID = false;
         
         public override void StateEnter()
         {
@@ -25,19 +25,19 @@ namespace WelreNor
             // instance.
             mIsRequest = false;
             mIsFinish = false;
-            mSyncDicthID = false;
+            mSyncDitchID = false;
         }
         
         public override void StateUpdate()
         {
             // Waits for the SDK to return a channel id; the early return keeps the request to a
             // later frame.
-            if (!mSyncDicthID)
+            if (!mSyncDitchID)
             {
                 if (Singleton<SdkHelper>.Instance.GetDitchID() != null)
                 {
-                    mSyncDicthID = true;
-                    GameConfig.SetClientConfig("DitchID", Singleton<SdkHelper>.Instance.GetDitchID());
+                    mSyncDitchID = true;
+                    GameConfig.SetClientConfig(GameConstant.DitchIDKey, Singleton<SdkHelper>.Instance.GetDitchID());
                 }
                 return;
             }
