@@ -63,10 +63,9 @@ namespace WelreNor
                                     return;
                                 }
                                 mIsShowTips = true;
-                                string tipMsg  = string.Empty;
                                 // The {0:N2} slot gets megabytes, e.g. 12,582,912 bytes shows as
                                 // 12.00.
-                                tipMsg  = string.Format(GameConstant.LoadingWords[9], curNeedDownloadLen / 1024.0f / 1024.0f);
+                                string tipMsg = string.Format(GameConstant.LoadingWords[9], curNeedDownloadLen / 1024.0f / 1024.0f);
                                 Singleton<InitModule>.Instance.GInitLoadingView.ShowDownloadTips(tipMsg, ()=>
                                 {
                                     GameStateMachine.GetInstance().ChangeState(GameStateID.UpdateRes);
